@@ -1,0 +1,1 @@
+internal delegate void DifficultyInfo<T, Y>(T t, Y y);

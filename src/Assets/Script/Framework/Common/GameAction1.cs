@@ -1,0 +1,1 @@
+internal delegate void GameEvent<T>(T t);

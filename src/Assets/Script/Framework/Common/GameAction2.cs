@@ -1,0 +1,1 @@
+internal delegate Y GameEvent<T, Y>(T t);

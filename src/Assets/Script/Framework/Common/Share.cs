@@ -1,0 +1,5 @@
+namespace Share
+{
+	public delegate void ShareFunction();
+	public delegate void ShareFunction<T>();
+}

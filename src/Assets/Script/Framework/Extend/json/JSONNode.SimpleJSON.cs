@@ -1,0 +1,19 @@
+using System;
+
+
+namespace Umeng
+{
+	/// <summary>
+	/// Json node type.
+	/// </summary>
+	public enum JSONNodeType
+	{
+		Array = 1,
+		Object = 2,
+		String = 3,
+		Number = 4,
+		NullValue = 5,
+		Boolean = 6,
+		None = 7,
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+public class GameCenterManager {
+	public GameCenterManager(){}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PurchaseManager : MonoBehaviour
+{
+    public PurchaseManager()
+    {
+
+    }
+}

@@ -1,0 +1,12 @@
+using Share;
+using UnityEngine;
+
+namespace Share
+{
+    public class GALRALOR : MonoBehaviour
+    {
+
+        public GALRALOR() { }
+
+    }
+}
