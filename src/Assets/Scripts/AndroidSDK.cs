@@ -257,6 +257,10 @@ public class AndroidSDK : MonoBehaviour
     {
         try
         {
+            if (interstitialAdByCallBack != null)
+            {
+                onAdByCallBack = interstitialAdByCallBack;
+            }
             AndroidJavaClass jcf = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jc = jcf.GetStatic<AndroidJavaObject>("currentActivity");
             jc.Call("showChap");
@@ -445,7 +449,7 @@ public class AndroidSDK : MonoBehaviour
         {
             case _time.days: return end_start.Days; break;
             case _time.housrs: return end_start.Hours; break;
-            case _time.minutes: return end_start.Minutes; break;
+            case _time.minutes: return (int)end_start.TotalMinutes; break;
             case _time.seconds: return end_start.Seconds; break;
         }
         return -1;

@@ -47,6 +47,7 @@ class UI_Game : AUIBase
         goldBtn.onClick.AddListener(ShowShop);
 
         freeGoldBtn = transform.Find("BG/FreeGoldBtn").GetComponent<Button>();
+        freeGoldBtn.onClick.AddListener(FreeGold);
 
         //引用脚本中的组件
         goldText = transform.Find("BG/Gold/GoldValue/Text").GetComponent<Text>();
@@ -98,6 +99,11 @@ class UI_Game : AUIBase
         PropManager.Instance.InitProp();
     }
     
+    //免费获取金币：播放视频广告
+    void FreeGold() {
+        AndroidSDK.Instance.CAll_ShowVideoAd(RewardGold);
+    }
+
     //视频奖励回调：奖励金币
     void RewardGold(bool flag) {
         if (flag)

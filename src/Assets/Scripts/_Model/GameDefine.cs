@@ -1,4 +1,3 @@
-public enum GameModel { Checkpoint, Nomal}
 public class GameDefine
 {
     public static GameModel model;

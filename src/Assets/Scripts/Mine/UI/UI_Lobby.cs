@@ -104,7 +104,7 @@ class UI_Lobby : AUIBase
     /// </summary>
     private void FreeGold()
     {
-
+        AndroidSDK.Instance.CAll_ShowVideoAd(RewardGold);
     }
 
     private void RewardGold(bool flag)

@@ -141,7 +141,7 @@ class UI_Pause : AUIBase
     /// </summary>
     private void FreeGold()
     {
-       
+        AndroidSDK.Instance.CAll_ShowVideoAd(RewardGold);
     }
 
     private void RewardGold(bool flag)

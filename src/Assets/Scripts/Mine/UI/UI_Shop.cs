@@ -94,6 +94,13 @@ class UI_Shop : AUIBase
     /// <param name="commodityId"></param>
     private void Buy(string commodityId)
     {
+        if (lockUI)
+        {
+            return;
+        }
+        lockUI = true;
+        OpenLoading();
+        purchaseManager.Buy(commodityId, PurchaseSuccess, PurchaseFailed);
     }
 
     /// <summary>

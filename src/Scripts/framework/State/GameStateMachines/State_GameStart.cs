@@ -21,6 +21,7 @@ namespace StateMachines.Game
 
         internal override void InitState()
         {
+            SetDifficulty();
             if (this.stateMachine.isLoad && GameSave.Instance.SaveMap.Count != 0)
             {
                 this.stateMachine.isLoad = false;
@@ -36,7 +37,6 @@ namespace StateMachines.Game
                 BallManager.Instance.SetAddObstacle(new GameEvent(GoNext));
                 BallManager.Instance.CreateBall(false);
             }
-            SetDifficulty();
         }
 
         private void GoNext()
