@@ -23,7 +23,7 @@ public abstract class GameTest : IDisposable
         player = Player.Start();
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         player.End();
         Console.SetOut(console);
