@@ -151,8 +151,6 @@ namespace UnityEngine
         }
 
         public static int Range(int min, int max) => max > min ? generator.Next(min, max) : min;
-
-        public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
     }
 
     public static class Screen
