@@ -77,6 +77,7 @@ public class BoardTests : GameTest
         Move(8, 8, 4, 0);
         Assert.Equal(won, IsOpen("UI_GameOver"));
         Assert.Equal(won ? 2 : 1, GameSave.Instance.PassValue);
+        Assert.Equal(won ? 0 : 3, Balls()); // a board left empty gets three new balls
     }
 
     [Fact]

@@ -346,7 +346,7 @@ internal class GridManager : MonoBehaviour
         {
             onGameOver(true);
         }
-        else if (!isRemoved && BallManager.Instance.IsMoveRemove)
+        else if ((!isRemoved && BallManager.Instance.IsMoveRemove) || OccupyGridList.Count == 0)
         {
             onAddObstacle();
         }
