@@ -7,20 +7,11 @@ using UnityEngine.UI;
 using UnityPlayer;
 using Xunit;
 
-// The Android bridge and the SDK sample parts, played through the main scene; a test plays the device by calling AndroidSDK's answers.
+// The Android bridge and the SDK sample scenes, started through the player; a test plays the device by sending its answers as the player does.
 public class AndroidTests : GameTest
 {
     const string Chap = "[android] currentActivity.showChap()", Refused = "评价不能展示";
     const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-    readonly string[] statics = { AndroidSDK.InterstitialNumber, AndroidSDK.TIME_INTERVAL, AndroidSDK.RateNumber, AndroidSDK.TIME_RANGE };
-    readonly int session = AndroidSDK.TheGameSession;
-
-    public override void Dispose()
-    {
-        base.Dispose();
-        (AndroidSDK.InterstitialNumber, AndroidSDK.TIME_INTERVAL, AndroidSDK.RateNumber, AndroidSDK.TIME_RANGE) = (statics[0], statics[1], statics[2], statics[3]);
-        AndroidSDK.TheGameSession = session;
-    }
 
     // What the game printed while it did this.
     string Said(Action action)
@@ -46,25 +37,27 @@ public class AndroidTests : GameTest
         Assert.Contains(Chap, Said("click UI_GameOver/BG/RestartBtn"));
     }
 
+    // A game over, then back to the lobby.
+    string GameOver() => Said(() =>
+    {
+        Continue(1, FullBoard(6));
+        Move(8, 8, 0, 0);
+        Click("UI_GameOver/BG/GoBackBtn");
+    });
+
     [Fact]
-    public void RateShowsTheTipOnlyWhenAllowedElseAnInterstitialAndRatingIsForGood()
+    public void AGameOverAsksForARatingOnlyWhenAllowedElseAnInterstitialAndRatingIsForGood()
     {
         PlayerPrefs.SetString("FirstStartTime", DateTime.Now.AddHours(-2).ToString());
-        (AndroidSDK.InterstitialNumber, AndroidSDK.RateNumber) = ("0", "1");
-        bool? rated = null;
-        AndroidSDKGameEvent<bool> callback = b => rated = b;
-        string Rate() => Said(() => AndroidSDK.Instance.Rate(callback, false));
-        AndroidSDK.TIME_INTERVAL = "121";
-        Assert.Contains(Refused + "\n" + Chap, Rate());
-        AndroidSDK.TIME_INTERVAL = "90";
-        Assert.Equal("", Rate()); // the tip: ZYTools stops before the device in the editor
-        Assert.Contains(Refused + "\n" + Chap, Rate()); // RateNumber reached
-        typeof(ZYTools).GetMethod("RateBlock", Private).Invoke(AndroidSDK.Instance.zyTools, null);
-        Assert.True(rated);
-        AndroidSDK.InterstitialNumber = "-1";
+        OnlineParams("{\"TimeInterval\": \"121\", \"InterstitialNumber\": \"0\", \"RateNumber\": \"1\"}");
+        Assert.Contains(Refused + "\n" + Chap, GameOver());
+        OnlineParams("{\"TimeInterval\": \"90\"}");
+        Assert.Contains("[android] com.zongyi.zysdk.unity.ZYSDKU3D.RateWithTip(\"AndroidSDK\", \"玩的开心吗？\"", GameOver());
+        Assert.Contains(Refused + "\n" + Chap, GameOver()); // RateNumber reached
+        player.Command("send AndroidSDK RateBlock");
         player.End();
         player = Player.Start();
-        Assert.Equal(Refused + "\n", Rate());
+        Assert.Contains(Refused, GameOver());
     }
 
     [Fact]
@@ -107,7 +100,7 @@ public class AndroidTests : GameTest
     {
         var main = Engine.roots.Find(g => g.name == "ApplicationMain").GetComponent<ApplicationMain>();
         typeof(ApplicationMain).GetField("dt", Private).SetValue(main, DateTime.Now.AddSeconds(-seconds));
-        Assert.Equal(ad, string.Concat(Said("resume").Split('\n').Where(l => l.StartsWith("[android]"))));
+        Assert.Equal(ad, string.Concat(Said("resume").Split('\n').Where(l => l.StartsWith("[android] currentActivity"))));
     }
 
     [Fact]
@@ -125,14 +118,14 @@ public class AndroidTests : GameTest
         });
         Assert.Equal("[android] currentActivity.Pay(\"6\", \"v\", \"p\", \"t\")\n[android] currentActivity.Pay(\"6\", \"v\", \"p\")\n" +
                      "[android] currentActivity.Pay(\"6\", \"v\")\n[android] currentActivity.ShowToast(\"hi\")\n", said);
-        sdk.PayCallBack("1");
+        player.Command("send AndroidSDK PayCallBack 1");
         Assert.Equal("1", paid);
         sdk.CAll_ShowInterstitialAd(b => ads.Add("chap " + b));
         sdk.CAll_ShowVideoAd(b => ads.Add("video " + b));
-        sdk.OnInterstitialAdClick("1");
-        sdk.OnInterstitialAdClick("1");
-        sdk.OnVideoAdCallBack("0");
-        sdk.OnVideoAdCallBack("1");
+        player.Command("send AndroidSDK OnInterstitialAdClick 1");
+        player.Command("send AndroidSDK OnInterstitialAdClick 1");
+        player.Command("send AndroidSDK OnVideoAdCallBack 0");
+        player.Command("send AndroidSDK OnVideoAdCallBack 1");
         Assert.Equal(new[] { "chap True", "video False" }, ads);
     }
 
@@ -143,16 +136,15 @@ public class AndroidTests : GameTest
     }
 
     [Fact]
-    public void TheSampleReviewStatusButtonWritesItsAnswerInTheEditor()
+    public void TheSdkSampleButtonsCallTheDeviceAndWriteItsAnswers()
     {
-        var go = new GameObject("ZYSDKExample");
-        go.SetActive(false);
-        var sample = go.AddComponent<ZYSDKExample>();
-        sample.zyTools = go.AddComponent<ZYTools>();
-        sample.outputText = go.AddComponent<Text>();
-        go.SetActive(true);
-        sample.OnZYSDKCheckSecondReviewButtonClicked();
-        Assert.Equal("当前不处于复查状态", sample.outputText.text);
+        player.End();
+        player = Player.Start("ZYSDKExample");
+        Assert.Contains("[android] com.zongyi.zysdk.unity.ZYSDKU3D.ShowBigPic()", Said("click ZYSDKExample/OnZYSDKShowBigPicButtonClicked"));
+        Click("ZYSDKExample/OnZYSDKCheckSecondReviewButtonClicked");
+        Assert.Equal("当前不处于复查状态", Text("ZYSDKExample/Output"));
+        player.Command("send ZYSDKExample GetParamBack ok");
+        Assert.Equal("初始化成功", Text("ZYSDKExample/Output"));
     }
 
     [Fact]
@@ -198,20 +190,14 @@ public class AndroidTests : GameTest
     }
 
     [Fact]
-    public void TheUmengSampleMenusLoadTheSceneNamedOnEachButton()
+    public void TheUmengSampleMenusLoadTheScenesTheProjectHas()
     {
-        string said = Said(() =>
-        {
-            new GameObject("Entry").AddComponent<Entry>();
-            new GameObject("AnalyticsEntry").AddComponent<AnalyticsEntry>();
-            player.Frames(0.1f);
-            foreach (string label in new[] { "AnalyticsEntry", "Push", "Social", "Dplus", "Game", "back" })
-            {
-                player.Command("click " + label);
-            }
-        });
-        Assert.Contains("[umeng] Analytics.Start()", said);
-        Assert.Equal(new[] { "AnalyticsEntry", "PushDemo", "SocialDemo", "Dplus", "Game", "UmengDemo" },
+        player.End();
+        player = Player.Start("UmengDemo");
+        string said = Said("click Push", "click AnalyticsEntry", "click Game", "click back", "show");
+        Assert.Equal(new[] { "PushDemo: the project has no scene PushDemo", "AnalyticsEntry", "Game: the project has no scene Game", "UmengDemo" },
                      said.Split('\n').Where(l => l.StartsWith("[application] LoadLevel ")).Select(l => l.Substring(24)));
+        Assert.Contains("[umeng] Analytics.Start()\n[umeng] Analytics.SetLogEnabled(True)", said);
+        Assert.EndsWith("GUI \"AnalyticsEntry\" button\nGUI \"Push\" button\nGUI \"Social\" button\n", said);
     }
 }

@@ -1,15 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityPlayer;
 
-// The main scene started as the player starts it, with its own prefs file and seed, its output kept.
+// The main scene started as the player starts it, with its own prefs file, seed and online parameters, its output kept.
 // A board is 81 chars, row by row: '.' free, a digit a ball's colour.
 public abstract class GameTest : IDisposable
 {
-    readonly string prefs = Path.GetTempFileName();
+    static readonly FieldInfo[] sdkStatics = typeof(AndroidSDK).GetFields(BindingFlags.Public | BindingFlags.Static);
+    readonly object[] sdkValues = Array.ConvertAll(sdkStatics, f => f.GetValue(null));
+    readonly string prefs = Path.GetTempFileName(), online = Path.GetTempFileName();
     readonly TextWriter console = Console.Out;
     protected readonly StringWriter output = new StringWriter();
     protected Player player;
@@ -19,6 +22,7 @@ public abstract class GameTest : IDisposable
         File.WriteAllText(prefs, "{}");
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs);
         Environment.SetEnvironmentVariable("UNITY_SEED", "1");
+        Environment.SetEnvironmentVariable("UNITY_ONLINE_PARAMS", null);
         Console.SetOut(output);
         player = Player.Start();
     }
@@ -28,6 +32,19 @@ public abstract class GameTest : IDisposable
         player.End();
         Console.SetOut(console);
         File.Delete(prefs);
+        File.Delete(online);
+        for (int i = 0; i < sdkStatics.Length; i++)
+        {
+            sdkStatics[i].SetValue(null, sdkValues[i]);
+        }
+    }
+
+    // The SDK's online parameters, then its answer that it has them, as the player sends it.
+    protected void OnlineParams(string json)
+    {
+        File.WriteAllText(online, json);
+        Environment.SetEnvironmentVariable("UNITY_ONLINE_PARAMS", online);
+        player.Command("send AndroidSDK GetParamBack ok");
     }
 
     // A saved classic game continued from the lobby.

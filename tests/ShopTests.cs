@@ -48,30 +48,24 @@ public class ShopTests : GameTest
     [Fact]
     public void FreeGoldIsTheVideoAdsReward()
     {
+        OnlineParams("{\"Video\": \"1\"}");
         Click("UI_Lobby/BG/FreeGoldBtn");
         Assert.DoesNotContain("ShowVideoAd", output.ToString());
-        AndroidSDK.VIDEO = "1";
-        try
-        {
-            AndroidSDK.Instance.VideoInitSucc("1");
-            Click("UI_Lobby/BG/FreeGoldBtn");
-            Assert.Contains("[android] currentActivity.ShowVideoAd()", output.ToString());
-            AndroidSDK.Instance.OnVideoAdCallBack("1");
-            Assert.Equal("5", Text("UI_Lobby/BG/Gold/GoldValue/Text"));
-            Click("UI_Lobby/BG/ClassicBtn");
-            Click("UI_GameDifficulty/BG/PrimaryBtn");
-            Click("UI_Game/BG/FreeGoldBtn");
-            Assert.Equal(3, output.ToString().Split("ShowVideoAd").Length);
-            AndroidSDK.Instance.OnVideoAdCallBack("0");
-            Assert.Equal("5", Text("UI_Game/BG/Gold/GoldValue/Text"));
-            Click("UI_Game/BG/PauseBtn");
-            Click("UI_Pause/BG/GoldBtn");
-            AndroidSDK.Instance.OnVideoAdCallBack("1");
-            Assert.Equal("10", Text("UI_Game/BG/Gold/GoldValue/Text"));
-        }
-        finally
-        {
-            AndroidSDK.VIDEO = "0";
-        }
+        Assert.Contains("视频播放失败", output.ToString());
+        player.Command("send AndroidSDK VideoInitSucc 1");
+        Click("UI_Lobby/BG/FreeGoldBtn");
+        Assert.Contains("[android] currentActivity.ShowVideoAd()", output.ToString());
+        player.Command("send AndroidSDK OnVideoAdCallBack 1");
+        Assert.Equal("5", Text("UI_Lobby/BG/Gold/GoldValue/Text"));
+        Click("UI_Lobby/BG/ClassicBtn");
+        Click("UI_GameDifficulty/BG/PrimaryBtn");
+        Click("UI_Game/BG/FreeGoldBtn");
+        Assert.Equal(3, output.ToString().Split("ShowVideoAd").Length);
+        player.Command("send AndroidSDK OnVideoAdCallBack 0");
+        Assert.Equal("5", Text("UI_Game/BG/Gold/GoldValue/Text"));
+        Click("UI_Game/BG/PauseBtn");
+        Click("UI_Pause/BG/GoldBtn");
+        player.Command("send AndroidSDK OnVideoAdCallBack 1");
+        Assert.Equal("10", Text("UI_Game/BG/Gold/GoldValue/Text"));
     }
 }

@@ -438,7 +438,7 @@ namespace UnityEngine
             Resources.Reset();
         }
 
-        internal static void Send(MonoBehaviour mb, string message, object arg = null)
+        internal static bool Send(MonoBehaviour mb, string message, object arg = null)
         {
             var key = (mb.GetType(), message);
             if (!messages.TryGetValue(key, out MethodInfo m))
@@ -457,6 +457,33 @@ namespace UnityEngine
             {
                 Debug.LogError(e.InnerException);
             }
+            return m != null;
+        }
+
+        // The live object of that name, as GameObject.Find finds it.
+        internal static GameObject Find(string name)
+        {
+            var all = roots.ConvertAll(r => r.transform);
+            for (int i = 0; i < all.Count; i++)
+            {
+                if (all[i].gameObject.live && all[i].name == name)
+                {
+                    return all[i].gameObject;
+                }
+                all.AddRange(all[i].children);
+            }
+            return null;
+        }
+
+        // SendMessage: METHOD on each script of the object; false when none has it.
+        internal static bool SendMessage(GameObject go, string message, string arg)
+        {
+            bool received = false;
+            foreach (Component c in go.components.ToArray())
+            {
+                received |= c is MonoBehaviour mb && Send(mb, message, arg);
+            }
+            return received;
         }
 
         // Awake once when first live, then OnEnable/OnDisable as it goes live or not.
@@ -470,6 +497,7 @@ namespace UnityEngine
             {
                 mb.awoken = true;
                 Send(mb, "Awake");
+                Send(mb, "OnApplicationPause", false);
             }
             bool want = mb.gameObject.live && mb.enabled;
             if (want != mb.on)
@@ -573,6 +601,7 @@ namespace UnityEngine
                 }
             }
             GUI.EndFrame();
+            Application.EndFrame();
         }
 
         internal static void DestroyAll()

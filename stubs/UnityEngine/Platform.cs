@@ -169,8 +169,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        Android = 11,
-        LinuxEditor = 16
+        Android = 11
     }
 
     public enum SystemLanguage
@@ -187,12 +186,15 @@ namespace UnityEngine
         ReachableViaLocalAreaNetwork
     }
 
-    // The game runs as in the editor, offline; there is no other scene to load.
+    // The player stands in for the phone, offline; it loads the scenes that it builds.
     public static class Application
     {
-        public static bool isEditor => true;
+        internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        static string loading;
 
-        public static RuntimePlatform platform => RuntimePlatform.LinuxEditor;
+        public static bool isEditor => false;
+
+        public static RuntimePlatform platform => RuntimePlatform.Android;
 
         public static SystemLanguage systemLanguage => SystemLanguage.ChineseSimplified;
 
@@ -202,14 +204,34 @@ namespace UnityEngine
 
         public static void Quit() => Console.Out.WriteLine("[application] Quit");
 
-        public static void LoadLevel(string name) => Console.Out.WriteLine("[application] LoadLevel " + name);
+        // At the end of the frame, as Unity does.
+        public static void LoadLevel(string name)
+        {
+            bool known = scenes.ContainsKey(name);
+            if (known)
+            {
+                loading = name;
+            }
+            Console.Out.WriteLine("[application] LoadLevel " + name + (known ? "" : ": the project has no scene " + name));
+        }
+
+        internal static void EndFrame()
+        {
+            string name = loading;
+            loading = null;
+            if (name != null)
+            {
+                scenes[name]();
+            }
+        }
     }
 
     // A label the player clicked is pressed once, the next time it is drawn.
     public static class GUI
     {
         static string clicked;
-        static readonly HashSet<string> drawing = new HashSet<string>(), drawn = new HashSet<string>();
+        static readonly List<string> drawing = new List<string>();
+        internal static readonly List<string> drawn = new List<string>();
 
         public static bool Button(Rect position, string text)
         {
@@ -234,12 +256,13 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             drawn.Clear();
-            drawn.UnionWith(drawing);
+            drawn.AddRange(drawing);
             drawing.Clear();
         }
     }
 
-    // The device stand-in: each call prints "[android] NAME.METHOD(ARGS)" and returns a default; the device never calls back.
+    // The device stand-in: each call prints "[android] NAME.METHOD(ARGS)" and returns a default, but the SDK's
+    // online parameters, read from the JSON file that UNITY_ONLINE_PARAMS names (no server); the device never calls back.
     public class AndroidJavaObject
     {
         readonly string javaName;
@@ -264,7 +287,22 @@ namespace UnityEngine
         public T CallStatic<T>(string method, params object[] args)
         {
             Print(method, args);
+            if (javaName == "com.zongyi.zysdk.unity.ZYSDKU3D" && method == "GetParamOf")
+            {
+                return (T)(object)OnlineParam((string)args[0]);
+            }
             return Stand<T>(method);
+        }
+
+        static string OnlineParam(string key)
+        {
+            string path = Environment.GetEnvironmentVariable("UNITY_ONLINE_PARAMS");
+            if (string.IsNullOrEmpty(path))
+            {
+                return "";
+            }
+            using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(path));
+            return doc.RootElement.TryGetProperty(key, out JsonElement value) ? value.ToString() : "";
         }
 
         public T GetStatic<T>(string field) => Stand<T>(field);

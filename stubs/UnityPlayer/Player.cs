@@ -1,6 +1,8 @@
-// Stands in for the Unity player: builds the main scene, runs its frames and plays it from typed commands.
+// Stands in for the Unity player on the phone: builds the main scene or a sample scene, runs its frames and plays it from typed commands.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -12,9 +14,24 @@ namespace UnityPlayer
         public Transform Canvas;
         bool ended;
 
-        public static int Main()
+        // The scenes that it can start or load, each built in code as the engine would load it; "" is the main scene.
+        static readonly Dictionary<string, Func<GameObject[]>> Scenes = new Dictionary<string, Func<GameObject[]>>
         {
-            Player player = Start();
+            [""] = MainScene,
+            ["UmengDemo"] = Menu<Entry>,
+            ["AnalyticsEntry"] = Menu<AnalyticsEntry>,
+            ["ZYSDKExample"] = SdkSample
+        };
+
+        public static int Main(string[] args)
+        {
+            string scene = args.Length > 0 ? args[0] : "";
+            if (!Scenes.ContainsKey(scene))
+            {
+                Console.Out.WriteLine("no scene " + scene + " (UmengDemo, AnalyticsEntry, ZYSDKExample, or none for the main scene)");
+                return 1;
+            }
+            Player player = Start(scene);
             string line;
             while ((line = Console.In.ReadLine()) != null)
             {
@@ -32,10 +49,34 @@ namespace UnityPlayer
             return 0;
         }
 
-        // The main scene: its roots are built inactive, then woken in turn, then one frame runs.
-        public static Player Start()
+        // A scene, the main scene when none is named; then one frame runs.
+        public static Player Start(string scene = "")
         {
             Engine.NewScene();
+            var player = new Player();
+            foreach (string name in Scenes.Keys)
+            {
+                Application.scenes[name] = () => player.Load(name);
+            }
+            player.Load(scene);
+            player.Frames(Step);
+            return player;
+        }
+
+        // The roots are built inactive, then woken in turn.
+        void Load(string scene)
+        {
+            Engine.DestroyAll();
+            GameObject[] roots = Scenes[scene]();
+            foreach (GameObject go in roots)
+            {
+                go.SetActive(true);
+            }
+            Canvas = Array.Find(roots, go => go.name == "Canvas")?.transform;
+        }
+
+        static GameObject[] MainScene()
+        {
             GameObject sdk = Root("AndroidSDK");
             sdk.AddComponent<ZYTools>();
             sdk.AddComponent<AndroidSDK>();
@@ -44,19 +85,48 @@ namespace UnityPlayer
             canvas.AddComponent<UIManager>();
             GameObject main = Root("ApplicationMain");
             main.AddComponent<ApplicationMain>();
-            foreach (GameObject go in new[] { sdk, canvas, main })
+            return new[] { sdk, canvas, main };
+        }
+
+        // The Umeng sample's scenes: one root with its menu.
+        static GameObject[] Menu<T>() where T : MonoBehaviour
+        {
+            GameObject root = Root(typeof(T).Name);
+            root.AddComponent<T>();
+            return new[] { root };
+        }
+
+        // The ZY SDK's sample: the SDK and the sample on one object, its Output text and a button for each of its features.
+        static GameObject[] SdkSample()
+        {
+            GameObject canvas = Root("Canvas");
+            canvas.AddComponent<Canvas>();
+            GameObject go = Child(canvas, "ZYSDKExample");
+            ZYTools zyTools = go.AddComponent<ZYTools>();
+            ZYSDKExample sample = go.AddComponent<ZYSDKExample>();
+            sample.zyTools = zyTools;
+            sample.outputText = Child(go, "Output").AddComponent<Text>();
+            foreach (MethodInfo method in typeof(ZYSDKExample).GetMethods())
             {
-                go.SetActive(true);
+                if (method.Name.EndsWith("ButtonClicked"))
+                {
+                    Child(go, method.Name).AddComponent<Button>().onClick.AddListener(() => method.Invoke(sample, null));
+                }
             }
-            var player = new Player { Canvas = canvas.transform };
-            player.Frames(Step);
-            return player;
+            return new[] { canvas };
         }
 
         static GameObject Root(string name)
         {
             var go = new GameObject(name);
             go.SetActive(false);
+            return go;
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.parent = parent.transform;
             return go;
         }
 
@@ -91,6 +161,9 @@ namespace UnityPlayer
                 case "show":
                     Show();
                     break;
+                case "send":
+                    Send(arg.Split(' ', 3));
+                    break;
                 case "wait":
                     if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
                     {
@@ -120,7 +193,7 @@ namespace UnityPlayer
                     End();
                     return;
                 default:
-                    Console.Out.WriteLine("unknown command: " + words[0] + " (click PATH, show, wait SECONDS, key NAME, pause, resume, quit)");
+                    Console.Out.WriteLine("unknown command: " + words[0] + " (click PATH, show, send OBJECT METHOD [ARG], wait SECONDS, key NAME, pause, resume, quit)");
                     return;
             }
             Frames(2);
@@ -128,7 +201,7 @@ namespace UnityPlayer
 
         void Click(string path)
         {
-            Transform t = Canvas.Find(path);
+            Transform t = Canvas?.Find(path);
             if (t == null)
             {
                 if (!GUI.Click(path))
@@ -164,10 +237,24 @@ namespace UnityPlayer
             }
         }
 
+        // The device's answer, as UnitySendMessage delivers it: METHOD with the string ARG on the object named OBJECT.
+        static void Send(string[] words)
+        {
+            GameObject go = Engine.Find(words[0]);
+            if (go == null)
+            {
+                Console.Out.WriteLine("send: no object " + words[0]);
+            }
+            else if (words.Length < 2 || !Engine.SendMessage(go, words[1], words.Length > 2 ? words[2] : ""))
+            {
+                Console.Out.WriteLine("send: no " + (words.Length < 2 ? "METHOD" : words[1]) + " on " + words[0]);
+            }
+        }
+
         // Each open screen, then each active object under it that shows a text, a button or a sprite.
         void Show()
         {
-            for (int i = 0; i < Canvas.childCount; i++)
+            for (int i = 0; Canvas != null && i < Canvas.childCount; i++)
             {
                 Transform screen = Canvas.GetChild(i);
                 if (screen.gameObject.activeSelf)
@@ -175,6 +262,10 @@ namespace UnityPlayer
                     Console.Out.WriteLine("== " + screen.name);
                     Show(screen, "");
                 }
+            }
+            foreach (string label in GUI.drawn)
+            {
+                Console.Out.WriteLine("GUI \"" + label + "\" button");
             }
         }
 
