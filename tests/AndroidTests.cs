@@ -120,6 +120,8 @@ public class AndroidTests : GameTest
                      "[android] currentActivity.Pay(\"6\", \"v\")\n[android] currentActivity.ShowToast(\"hi\")\n", said);
         player.Command("send AndroidSDK PayCallBack 1");
         Assert.Equal("1", paid);
+        OnlineParams("{\"Video\": \"1\"}");
+        player.Command("send AndroidSDK VideoInitSucc 1");
         sdk.CAll_ShowInterstitialAd(b => ads.Add("chap " + b));
         sdk.CAll_ShowVideoAd(b => ads.Add("video " + b));
         player.Command("send AndroidSDK OnInterstitialAdClick 1");

@@ -48,10 +48,12 @@ public class ShopTests : GameTest
     [Fact]
     public void FreeGoldIsTheVideoAdsReward()
     {
+        Click("UI_Lobby/BG/FreeGoldBtn");
+        Assert.Contains("视频播放失败", output.ToString());
         OnlineParams("{\"Video\": \"1\"}");
         Click("UI_Lobby/BG/FreeGoldBtn");
         Assert.DoesNotContain("ShowVideoAd", output.ToString());
-        Assert.Contains("视频播放失败", output.ToString());
+        Assert.Equal(3, output.ToString().Split("视频播放失败").Length);
         player.Command("send AndroidSDK VideoInitSucc 1");
         Click("UI_Lobby/BG/FreeGoldBtn");
         Assert.Contains("[android] currentActivity.ShowVideoAd()", output.ToString());

@@ -73,6 +73,7 @@ public class AndroidSDK : MonoBehaviour
     {
         zyTools.kOnGetParamBack -= OnGetParamSuccess;
         zyTools.kOnRateBlock -= OnRateSuccess;
+        zyTools.kOnGetParamError -= OnGetParamError;
     }
 
     private void OnGetParamError(string errorMessage)
@@ -127,7 +128,7 @@ public class AndroidSDK : MonoBehaviour
     {
         if (pause)
         {
-            RunTime = RunTime + ((int)(System.DateTime.Now - start).Minutes);
+            RunTime = RunTime + ((int)(System.DateTime.Now - start).TotalMinutes);
             SetTiming(timing);
         }
         else
@@ -140,7 +141,7 @@ public class AndroidSDK : MonoBehaviour
 
     private void OnApplicationQuit()
     {
-        RunTime = RunTime + ((int)(System.DateTime.Now - start).Minutes);
+        RunTime = RunTime + ((int)(System.DateTime.Now - start).TotalMinutes);
         SetTiming(timing);
     }
 
@@ -267,7 +268,7 @@ public class AndroidSDK : MonoBehaviour
         }
         catch (System.Exception)
         {
-
+            OnInterstitialAdClick("0");
         }
 
     }
@@ -295,6 +296,10 @@ public class AndroidSDK : MonoBehaviour
                         OnVideoAdCallBack("0");
                     }
                 }
+            }
+            else
+            {
+                OnVideoAdCallBack("0");
             }
         }
         catch (System.Exception ex)
@@ -484,7 +489,8 @@ public class AndroidSDK : MonoBehaviour
         {
             if (zyTools.GetParamOf("BannerIntervalTime") != string.Empty)
             {
-                bannernexttime = float.Parse(zyTools.GetParamOf("BannerIntervalTime"));
+                float interval;
+                bannernexttime = float.TryParse(zyTools.GetParamOf("BannerIntervalTime"), out interval) ? interval : bannernexttime;
             }
 
             if (zyTools.GetParamOf("InterstitialNumber") != string.Empty)
@@ -736,7 +742,7 @@ public class AndroidSDK : MonoBehaviour
         var sv = version.Split('.');
         if (sv.Length != 2)
         {
-            for (int i = 0; i < cv.Length; i++)
+            for (int i = 0; i < cv.Length && i < sv.Length; i++)
             {
                 if (int.Parse(cv[i]) <= int.Parse(sv[i]))
                 {

@@ -33,6 +33,7 @@ public class ZYSDKExample : UnityEngine.MonoBehaviour
         zyTools.kOnGetParamBack -= OnGetParamSuccess;
         zyTools.kOnRateBlock -= OnRateSuccess;
         zyTools.kOnBigPicClose -= OnBigPicAdClose;
+        zyTools.kOnGetParamError -= OnGetParamError;
     }
 
     private void OnGetParamError(string errorMessage)

@@ -182,7 +182,7 @@ class UI_Game : AUIBase
 
     //重置帮助按钮角度，关闭动画脚本
     public void HelpTipsTwennClose() {
-        helpBtn.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        helpBtn.transform.localRotation = Quaternion.identity;
         helpBtn.GetComponent<TweenRotation>().enabled = false;             
     }
 

@@ -48,9 +48,10 @@ public class BasicTween : MonoBehaviour
                 if (this.OnFinshed != null)
                 {
                     this.isStart = false;
-                    this.OnFinshed();
+                    System.Action onFinshed = this.OnFinshed;
                     this.Clear();
                     this.OnFinshed = null;
+                    onFinshed();
                 }
             }
         }
@@ -89,6 +90,7 @@ public class BasicTween : MonoBehaviour
     internal void Play()
     {
         this.transform.localScale = this.startScale;
+        this.frame = 0;
         isStart = true;
     }
     internal void Clear()
