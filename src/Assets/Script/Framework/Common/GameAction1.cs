@@ -1,1 +1,0 @@
-internal delegate void GameEvent<T>(T t);

@@ -1,1 +1,0 @@
-internal delegate Y GameEvent<T, Y>(T t);
