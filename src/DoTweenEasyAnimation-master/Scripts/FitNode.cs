@@ -28,7 +28,7 @@ public class FitNode : MonoBehaviour
 
     public void TransformByResolvingPower()
     {
-        float num = Mathf.Min(this.mapRoot.rect.size.x, this.mapRoot.rect.size.y-50) / 9;
+        float num = Mathf.Min(this.mapRoot.rect.size.x, this.mapRoot.rect.size.y-50) / GameDefine.mapColumnCount;
 
         this.ball_CellSize = Vector2.one * num*0.8f;
 

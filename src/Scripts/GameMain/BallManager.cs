@@ -183,8 +183,8 @@ internal class BallManager : MonoBehaviour
         {
             if (GameSave.Instance.SaveMap[i] != -1)
             {
-                int widthIndex = i % 9;
-                int heightIndex = i / 9;
+                int widthIndex = i % GameDefine.mapColumnCount;
+                int heightIndex = i / GameDefine.mapColumnCount;
                 GameObject tempBall = CreateOneBall();
                 loadBallList.Add(tempBall);
                 //设置球球的名字为当前点的坐标
@@ -264,7 +264,7 @@ internal class BallManager : MonoBehaviour
     public void CreateBall(bool isMoveBall)
     {
         randomBallList.Clear();
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < GameDefine.obstacleCount; i++)
         {
             GameObject tempBall = CreateOneBall();
             tempBall.SetActive(true);
@@ -493,7 +493,7 @@ internal class BallManager : MonoBehaviour
                 }
                 else
                 {
-                    GameSave.Instance.Gold -= 2;
+                    GameSave.Instance.Gold -= GameDefine.changeBallGold;
                 }
 
                 GoNext();

@@ -80,7 +80,7 @@ class UI_GameCheckpoint : AUIBase
     
     //生成：关卡存储容器中的关卡
     void CreateCheckpoint(GameObject checkpoint, Transform page, List<GameObject> list) {
-        for (int i = 0; i < 15; i++) {
+        for (int i = 0; i < GameDefine.checkpointCountByPage; i++) {
              GameObject go =  Instantiate(checkpoint, page);
              go.name = configs[i].checkpointId.ToString();                              //关卡名称：ID
              go.GetComponent<Checkpoint>().id = configs[i].checkpointId;                //关卡ID

@@ -117,7 +117,7 @@ namespace StateMachines.Game
         }
         public static void SaveGameTime()
         {
-            if (GameSave.Instance.GameTime < 2147400000)
+            if (GameSave.Instance.GameTime < GameDefine.intMax)
             {
                 int curGameTime = (int)(Time.realtimeSinceStartup / 60);
                 GameSave.Instance.GameTime = GameSave.Instance.LastGameTime + curGameTime;
