@@ -69,8 +69,7 @@ public class UIManager : MonoBehaviour
     // 获得
     internal AUIBase GetUI(string name)
     {
-        AUIBase ui;
-        ui = LoadUI(name);
+        AUIBase ui = LoadUI(name);
         if (!loadedUI[name].activeInHierarchy)
         {
             loadedUI[name].SetActive(true);
@@ -93,8 +92,7 @@ public class UIManager : MonoBehaviour
     // 获得 并置顶
     internal AUIBase GetUI(string name, bool onTop)
     {
-        AUIBase ui;
-        ui = GetUI(name);
+        AUIBase ui = GetUI(name);
         if (onTop)
         {
             loadedUI[name].transform.SetAsLastSibling();

@@ -49,8 +49,7 @@ public class Gradient : BaseMeshEffect
         {
             UIVertex uiVertex = vertices[i];
 
-            Color32 cc = CenterColor(bottomColor, topColor, (uiVertex.position.y - bottom) / height);
-            uiVertex.color = cc;
+            uiVertex.color = CenterColor(bottomColor, topColor, (uiVertex.position.y - bottom) / height);
             vh.SetUIVertex(uiVertex, i);
         }
 

@@ -78,8 +78,7 @@ class UI_GameDifficulty : AUIBase
 
     /// <summary>是否存在存档文件</summary>
     bool IsSaveFile() {
-        List<int> vs = GameSave.Instance.SaveMap;
-        if (vs.Count > 0)
+        if (GameSave.Instance.SaveMap.Count > 0)
             return true;
         else
             return false;

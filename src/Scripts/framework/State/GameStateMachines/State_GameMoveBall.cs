@@ -23,7 +23,7 @@ namespace StateMachines.Game
         internal override void InitState()
         {
             ui = (UI_Game)UIManager.Instance.GetUI("UI_Game");
-            ui.GetComponent<UI_Game>().SetEvent(new GameEvent(ReStart),new GameEvent(this.stateMachine.GameOver));
+            ui.SetEvent(new GameEvent(ReStart),new GameEvent(this.stateMachine.GameOver));
             ui.SetPauseNode(true);
             
             PropManager.Instance.SetPauseNode(true);

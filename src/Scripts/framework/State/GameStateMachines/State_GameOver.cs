@@ -40,8 +40,7 @@ namespace StateMachines.Game
             ui = (UI_GameOver)UIManager.Instance.GetUI("UI_GameOver", true);
             ui.SetEvent(new GameEvent(this.stateMachine.GameOver), new GameEvent(ReStart));
             ShowInfo();
-            UI_Game uI_Game = UIManager.Instance.GetUI("UI_Game").GetComponent<UI_Game>();
-            uI_Game.isBanner=false;
+            UIManager.Instance.GetUI("UI_Game").GetComponent<UI_Game>().isBanner=false;
             Debug.Log("IOS-123456789-关闭banner");
             #endregion
         }
