@@ -22,7 +22,7 @@ public class FitCheckpoint : MonoBehaviour
     {
         FitCheckpoint.instance = this;
 
-        float num = Mathf.Min(this.page.rect.size.x, this.page.rect.size.y)/5;
-        this.page1.GetComponent<GridLayoutGroup>().cellSize = Vector2.one * num;
+        float cellSize = Mathf.Min(this.page.rect.size.x, this.page.rect.size.y)/5;
+        this.page1.GetComponent<GridLayoutGroup>().cellSize = Vector2.one * cellSize;
     }
 }

@@ -28,11 +28,11 @@ public class FitNode : MonoBehaviour
 
     public void TransformByResolvingPower()
     {
-        float num = Mathf.Min(this.mapRoot.rect.size.x, this.mapRoot.rect.size.y-50) / GameDefine.mapColumnCount;
+        float cellSize = Mathf.Min(this.mapRoot.rect.size.x, this.mapRoot.rect.size.y-50) / GameDefine.mapColumnCount;
 
-        this.ball_CellSize = Vector2.one * num*0.8f;
+        this.ball_CellSize = Vector2.one * cellSize*0.8f;
 
-        this.mapGrid.GetComponent<GridLayoutGroup>().cellSize = Vector2.one * num;
+        this.mapGrid.GetComponent<GridLayoutGroup>().cellSize = Vector2.one * cellSize;
         this.ballGrid.GetComponent<GridLayoutGroup>().cellSize = this.ball_CellSize;
         this.ball.sizeDelta = this.ball_CellSize;
     }

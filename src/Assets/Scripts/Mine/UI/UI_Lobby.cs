@@ -86,17 +86,17 @@ class UI_Lobby : AUIBase
 
     private void ShowShop()
     {
-        UI_Shop UI_Shop = (UI_Shop)UIManager.Instance.GetUI("UI_Shop", true);
-        UI_Shop.isGameUI = false;
-        UI_Shop.SetEvent(UpdateGoldText);
+        UI_Shop ui = (UI_Shop)UIManager.Instance.GetUI("UI_Shop", true);
+        ui.isGameUI = false;
+        ui.SetEvent(UpdateGoldText);
     }
     /// <summary>
     /// 显示帮助界面
     /// </summary>
     private void ShowHelp()
     {
-        UI_Help UI_Help = (UI_Help)UIManager.Instance.GetUI("UI_Help", true);
-        UI_Help.isGameUI = false;
+        UI_Help ui = (UI_Help)UIManager.Instance.GetUI("UI_Help", true);
+        ui.isGameUI = false;
     }
 
     /// <summary>

@@ -24,11 +24,11 @@ class UI_UnlockProp : AUIBase
         content.text = text;
     }
 
-    private void ShowProp(bool flag1, bool flag2,bool flag3)
+    private void ShowProp(bool showBallProp, bool showBallTypeProp,bool showChangeProp)
     {
-        ballProp.gameObject.SetActive(flag1);
-        ballTyepProp.gameObject.SetActive(flag2);
-        changeProp.gameObject.SetActive(flag3);
+        ballProp.SetActive(showBallProp);
+        ballTyepProp.SetActive(showBallTypeProp);
+        changeProp.SetActive(showChangeProp);
     }
 
     /// <summary>
